@@ -1,0 +1,17 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+
+public class PanelSkin : PanelBase
+{
+    public override void OnEnter()
+    {
+        SystemPorting.OpenSmall(true);
+        base.OnEnter();
+    }
+
+    public void Exit()
+    {
+        PanelManager.instance.ExitPanel();
+    }
+}

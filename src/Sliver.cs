@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Sliver : MonoBehaviour {
+    public static Sliver instance;
+    public Text sliverText;
+    private bool ani = false;
+
+    void Awake() {
+        instance = this;
+        DataManager.OnSliverChange += ShowSliver;
+    }
+
+    void Start() {
+        ShowSliver();
+    }
+
+    void ShowSliver() {
+        int value = DataManager.GetSliverCount();
+        sliverText.text = value.ToString();
+    }
+
+    public void ButtonAdd() {
+        AudioManager.instance.PlaySound(SoundName.ButtonClick);
+        PanelManager.instance.EnterPanel(PanelType.GoldShop);
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+using UnityEngine.UI;
+
+public class UI_HandCardCount : MonoBehaviour
+{
+
+	public Text handCount;
+
+	public void ShowHandCount (int count)
+	{
+		handCount.text = count.ToString ();
+	}
+		
+	public void ResetData(){
+		handCount.text = "0";
+	}
+
+}

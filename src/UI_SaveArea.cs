@@ -1,0 +1,31 @@
+using UnityEngine;
+
+using UnityEngine.UI;
+using DG.Tweening;
+
+public class UI_SaveArea : MonoBehaviour
+{
+
+	internal Tween ani;
+
+	public void Initialize ()
+	{
+		gameObject.SetActive (false);
+
+		transform.localPosition = new Vector3 (500, transform.localPosition.y, 0);
+
+		ani = transform.DOLocalMoveX (270f, 0.5f)
+			.SetEase (Ease.InOutQuad)
+			.OnStart (() => {
+			gameObject.SetActive (true);
+		})
+			.OnComplete (() => {
+			gameObject.SetActive (true);
+
+		});
+	}
+
+	public void ResetData(){
+		gameObject.SetActive (false);
+	}
+}
