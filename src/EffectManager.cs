@@ -107,6 +107,7 @@ public class EffectManager : MonoBehaviour {
 		yield return new WaitForSeconds(time);
         GameObject temp = Instantiate(jokerLightPrefab);
         temp.transform.position = GameManager.instance.usedPos + new Vector3(-0.07f, 0, 0);
+        Destroy(temp, 2);
     }
 
     public void ShowLevelTool1() {

@@ -11,7 +11,7 @@ public class LevelBox : MonoBehaviour {
 		if (!DataManager.GetStageStatus(index + 1)) {
 			if (PlayerPrefs.GetInt("Box" + index) == 0) {
 				CancelInvoke("Ani");
-				PanelBoxBonusPanel.bonus = bonus;
+				PanelBoxBonus.bonus = bonus;
 				image.sprite = sprite[0];
 				PanelBoxBonus.Exit += OpenBox;
 				showShop = true;

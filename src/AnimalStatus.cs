@@ -1,0 +1,6 @@
+public enum AnimalStatus
+{
+    Hungry,
+    Producing,
+    Collect
+}

@@ -1,0 +1,6 @@
+public enum NumAlignmnet
+{
+    Left,
+    Mid,
+    Right
+}

@@ -1,0 +1,4 @@
+public class PanelContinue : PanelBase
+{
+    public static int[] spinBonus = new int[3];
+}

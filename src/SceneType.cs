@@ -1,0 +1,5 @@
+public enum SceneType
+{
+    Level,
+    Game
+}
