@@ -96,7 +96,7 @@ public class UI_CardTarget : MonoBehaviour
 
 		if (GameManager.instance.blueCardCount > 0) {
 			for (int i = 1; i <= GameManager.instance.blueCardCount; i++) {
-				targetCard [i].GetComponent<Image> ().sprite = cardSprite [1];
+				targetCard [targetCombo > 0 ? i + 1 : i].GetComponent<Image> ().sprite = cardSprite [1];
 			}
 		}
 
