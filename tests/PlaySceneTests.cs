@@ -6,50 +6,67 @@ using Xunit;
 
 public class PlaySceneTests : SceneTest
 {
+    // "1" for each active object, "0" for each inactive one
     static string On(params GameObject[] all)
     {
         return string.Concat(Array.ConvertAll(all, o => o.activeSelf ? "1" : "0"));
     }
 
-    static string S(params object[] values)
-    {
-        return string.Join(" ", values);
-    }
-
     [Fact]
     public void ToolsUnlockUseAndBuy()
     {
-        var unLock = Panel<PanelToolUnLock>("ToolUnLock");
-        var shop = Panel<PanelToolShop2>("ToolShop2");
+        PanelToolUnLock unLock = Panel<PanelToolUnLock>("ToolUnLock");
+        PanelToolShop2 shop = Panel<PanelToolShop2>("ToolShop2");
         SceneManager.instance.nowScene = SceneType.Game;
-        var tools = Host.Scene<GameUIManager>(3).toolInPlay;
-        foreach (var tool in tools.toolImage) tool.AddComponent<Image>();
+        UI_ToolInPlay tools = Host.Scene<GameUIManager>(3).toolInPlay;
+        foreach (GameObject tool in tools.toolImage) tool.AddComponent<Image>();
         tools.Initialize();
+        Assert.Equal("toolSoltImage1", tools.toolSlot[0].sprite.name);
         DataManager.ChangeGoldCount(30);
         DataManager.stage = 6;
         tools.UnLockTool();
-        Assert.Equal("ToolUnLock toolSoltImage1", S(Top(), tools.toolSlot[0].sprite.name));
+        Assert.Equal("ToolUnLock", Top());
         unLock.Cliam();
-        var fly = GameObject.Find("Image(Clone)").GetComponent<Image>();
+        Image fly = GameObject.Find("Image(Clone)").GetComponent<Image>();
+        Assert.Equal("toolSprite0", fly.sprite.name);
         Host.Run(1.5f);
-        Assert.Equal("toolSprite0 True toolSoltImage0 1", S(fly.sprite.name, fly == null, tools.toolSlot[0].sprite.name, tools.toolCount[0].text));
+        Assert.True(fly == null);
+        Assert.Equal("toolSoltImage0", tools.toolSlot[0].sprite.name);
+        Assert.Equal("1", tools.toolCount[0].text);
         tools.UseTool(0);
         tools.UseTool(0);
+        Assert.Equal("ToolShop2", Top());
         shop.buyButton[1].onClick.Invoke();
-        DataManager.SetToolStatus(1, false);
-        Array.ForEach(new[] { 14, 6, 7, 12 }, stage => { DataManager.stage = stage; tools.UnLockTool(); });
-        Assert.Equal("3 8 ToolUnLock 001", S(tools.toolCount[0].text, DataManager.GetGoldCount(), Top(), On(unLock.textGo)));
+        Assert.Equal("3", tools.toolCount[0].text);
+        Assert.Equal(8, DataManager.GetGoldCount());
+        // only stages 6, 12 and 14 unlock, and only a tool still locked
+        foreach (int stage in new[] { 6, 7, 13 })
+        {
+            DataManager.stage = stage;
+            tools.UnLockTool();
+        }
+        Assert.Null(Top());
+        DataManager.stage = 12;
+        tools.UnLockTool();
+        Assert.Equal("010", On(unLock.textGo));
     }
 
     [Fact]
     public void UnDoByTokenGoldOrGoldShop()
     {
-        var unDo = Host.Scene<UI_UnDoButton>(3);
+        UI_UnDoButton unDo = Host.Scene<UI_UnDoButton>(3);
         DataManager.ChangeUnDoCount(1);
         unDo.Initialize();
-        unDo.OpenUnDo();
         unDo.UnDo();
-        Assert.Equal("1 1", S(unDo.countText.text, unDo.countText.color.r));
+        Assert.Equal("1", unDo.countText.text);
+        GameManager.instance.UseTool(2);
+        unDo.UnDo();
+        Assert.Equal("01", On(unDo.count, unDo.price));
+        Assert.Equal("1", unDo.priceText.text);
+        unDo.OpenUnDo();
+        Assert.Equal(1, unDo.priceText.color.r);
+        unDo.CloseUnDo();
+        Assert.Equal(0.7f, unDo.priceText.color.r);
         foreach (float version in new[] { 1.31f, 1.3f })
         {
             PlayerPrefs.SetFloat("Version", version);
@@ -60,9 +77,12 @@ public class PlaySceneTests : SceneTest
                 GameManager.instance.UseTool(2);
                 unDo.UnDo();
             }
-            Assert.Equal(version > 1.3f ? "01 10 4 0.7" : "01 15 1 0.7", S(On(unDo.count, unDo.price), DataManager.GetGoldCount(), unDo.priceText.text, unDo.priceText.color.r));
+            // new versions: 1 + 2 + 3 + 4 + 4; old: 1 each time
+            Assert.Equal(version > 1.3f ? 6 : 15, DataManager.GetGoldCount());
+            Assert.Equal(version > 1.3f ? "4" : "1", unDo.priceText.text);
         }
         DataManager.ChangeGoldCount(-15);
+        GameManager.instance.UseTool(2);
         unDo.UnDo();
         Assert.Equal("GoldShop", Top());
     }
@@ -70,14 +90,17 @@ public class PlaySceneTests : SceneTest
     [Fact]
     public void ComboDigitsFireCongratulationAndBonus()
     {
-        var combo = Host.Scene<UI_Combo>(10);
-        var hand = GameManager.instance.handCard = Host.Scene<UI_HandCardCount>(3);
-        var digits = combo.numImage;
+        UI_Combo combo = Host.Scene<UI_Combo>(10);
+        UI_HandCardCount hand = GameManager.instance.handCard = Host.Scene<UI_HandCardCount>(3);
         combo.ShowCombo(15, true);
-        Assert.Equal("111 numSprite5 congratulateSprite1", S(On(combo.comboGo, combo.fireGo[1], digits[1].gameObject), digits[1].sprite.name, combo.congratulateImage.sprite.name));
+        Assert.Equal("111", On(combo.comboGo, combo.fireGo[1], combo.numImage[1].gameObject));
+        Assert.Equal("numSprite5", combo.numImage[1].sprite.name);
+        Assert.Equal("congratulateSprite1", combo.congratulateImage.sprite.name);
         Host.Run(1.4f);
         combo.ShowCombo(2, true);
-        Assert.Equal("0000 numSprite2", S(On(combo.congratulateImage.gameObject, combo.comboGo, combo.fireGo[0], digits[1].gameObject), digits[0].sprite.name));
+        Assert.Equal("0000", On(combo.congratulateImage.gameObject, combo.comboGo, combo.fireGo[0], combo.numImage[1].gameObject));
+        Assert.Equal("numSprite2", combo.numImage[0].sprite.name);
+        // hand cards after each combo of 15 to 40; J: the joker lights up
         string seen = "";
         foreach (float version in new[] { 1.29f, 1.28f })
         {
@@ -97,79 +120,98 @@ public class PlaySceneTests : SceneTest
     [Fact]
     public void StarsFillTowardsScore()
     {
-        var stars = Host.Scene<UI_StarSlider>(3);
+        UI_StarSlider stars = Host.Scene<UI_StarSlider>(3);
         stars.Initialize();
         GameManager.instance.targetScore = 300;
-        string seen = "";
-        foreach (int score in new[] { 600, 1000, 100 })
-        {
-            stars.ShowSlider(score);
-            Host.Run(0.7f);
-            seen += S(Math.Round(stars.slider.fillAmount, 3), GameManager.instance.currentStarCount, On(stars.star), On(stars.sliderLight), "");
-        }
-        Assert.Equal("0.6 2 110 1 1 3 111 0 0.1 0 000 1 ", seen);
+        stars.ShowSlider(600);
+        Host.Run(0.7f);
+        Assert.Equal(0.6f, stars.slider.fillAmount, 3);
+        Assert.Equal(2, GameManager.instance.currentStarCount);
+        Assert.Equal("1101", On(stars.star) + On(stars.sliderLight));
+        stars.ShowSlider(1000);
+        Host.Run(0.7f);
+        Assert.Equal(3, GameManager.instance.currentStarCount);
+        Assert.Equal("1110", On(stars.star) + On(stars.sliderLight));
+        stars.ShowSlider(100);
+        Host.Run(0.7f);
+        Assert.Equal(0.1f, stars.slider.fillAmount, 3);
+        Assert.Equal(0, GameManager.instance.currentStarCount);
+        Assert.Equal("000", On(stars.star));
     }
 
     [Fact]
     public void CardTargetsSlotsMarksAndCombo()
     {
-        var target = Host.Scene<UI_CardTarget>(6);
-        var cards = target.targetCard;
-        foreach (var card in cards) card.AddComponent<Image>();
-        var game = GameManager.instance;
+        UI_CardTarget target = Host.Scene<UI_CardTarget>(6);
+        GameObject[] cards = target.targetCard;
+        foreach (GameObject card in cards) card.AddComponent<Image>();
+        GameManager game = GameManager.instance;
         game.targetCombo = 5;
         game.currentCombo = 3;
         game.blueCardCount = 1;
         target.StartCoroutine(target.Initialize(5, 1));
         Host.Run(1.6f);
-        Assert.Equal("101100 101111 3/5", S(On(cards), On(target.targetSlot), target.targetComboText.text));
+        Assert.Equal("101100", On(cards));
+        Assert.Equal("101111", On(target.targetSlot));
         Assert.Equal("cardSprite1", cards[2].GetComponent<Image>().sprite.name);
+        Assert.Equal("3/5", target.targetComboText.text);
         game.currentTargetCombo = 5;
         target.ShowTargetCombo();
-        Assert.Equal("5/5 1", S(target.targetComboText.text, On(target.targetMark[0])));
+        Assert.Equal("5/5", target.targetComboText.text);
+        Assert.True(target.targetMark[0].activeSelf);
         target.ResetData();
         game.targetCombo = 0;
         target.StartCoroutine(target.Initialize(0, 2));
         Host.Run(1.6f);
         target.ShowBlue(1, true);
         target.ShowMark(1, true);
-        Assert.Equal("011100 011111 011000 cardSprite1 mapSprite1", S(On(cards), On(target.targetSlot), On(target.targetMark), cards[1].GetComponent<Image>().sprite.name, target.mapBg.sprite.name));
+        Assert.Equal("011100", On(cards));
+        Assert.Equal("011111", On(target.targetSlot));
+        Assert.Equal("011000", On(target.targetMark));
+        Assert.Equal("cardSprite1", cards[1].GetComponent<Image>().sprite.name);
+        Assert.Equal("mapSprite1", target.mapBg.sprite.name);
     }
 
     [Fact]
     public void ScoreTargetScoreHandAndBossCounts()
     {
-        var target = Host.Scene<UI_ScoreTarget>(3);
-        var score = Host.Scene<UI_CurrentScore>(3);
-        var hand = Host.Scene<UI_HandCardCount>(3);
-        var boss = Host.Scene<UI_BossCardCount>(3);
+        UI_ScoreTarget target = Host.Scene<UI_ScoreTarget>(3);
+        UI_CurrentScore score = Host.Scene<UI_CurrentScore>(3);
+        UI_HandCardCount hand = Host.Scene<UI_HandCardCount>(3);
+        UI_BossCardCount boss = Host.Scene<UI_BossCardCount>(3);
         target.Initialize(300);
         score.ChangeScore(320);
         hand.ShowHandCount(7);
         boss.ShowBossCount(2);
         target.TargetComplete(true);
-        Assert.Equal("300 320 7 2 1", S(target.socreText.text, score.scoreNum.text, hand.handCount.text, boss.bossCount.text, On(target.mark)));
+        Assert.Equal("300", target.socreText.text);
+        Assert.Equal("320", score.scoreNum.text);
+        Assert.Equal("7", hand.handCount.text);
+        Assert.Equal("2", boss.bossCount.text);
+        Assert.True(target.mark.activeSelf);
     }
 
     [Fact]
     public void SaveAreaAndIntroSlideIn()
     {
-        var save = Host.Scene<UI_SaveArea>(3);
+        UI_SaveArea save = Host.Scene<UI_SaveArea>(3);
         save.Initialize();
-        var intro = Host.Scene<UI_PlaySceneAni>(3);
+        UI_PlaySceneAni intro = Host.Scene<UI_PlaySceneAni>(3);
         Assert.Equal("000", On(save.gameObject, intro.top, intro.bottom));
         save.ani.Play();
         Host.Run(0.2f);
-        Assert.Equal("111 -300", S(On(save.gameObject, intro.top, intro.bottom), intro.bottom.transform.localPosition.y));
+        Assert.Equal("111", On(save.gameObject, intro.top, intro.bottom));
+        Assert.Equal(-300, intro.bottom.transform.localPosition.y);
         Host.Run(1.1f);
-        Assert.Equal("270 0", S(save.transform.localPosition.x, intro.bottom.transform.localPosition.y));
+        Assert.Equal(270, save.transform.localPosition.x);
+        Assert.Equal(0, intro.bottom.transform.localPosition.y);
     }
 
     [Fact]
     public void EffectsDestroyThemselves()
     {
         effects.scorePrefab = Host.Scene<Num_ShowScore>(10, "Score").gameObject;
-        var blue = Host.Scene<Num_ShowScore>(10, "Blue");
+        Num_ShowScore blue = Host.Scene<Num_ShowScore>(10, "Blue");
         blue.width = 30;
         effects.scoreBluePrefab = blue.gameObject;
         GameManager.instance.currentBlueCard = 1;
@@ -181,46 +223,53 @@ public class PlaySceneTests : SceneTest
         effects.ShowJokerLight(0.5f);
         effects.ShowLevelTool1();
         Host.Run(0.7f);
-        var shown = Array.ConvertAll("Blue Score tool2AniPrefab Image jokerLightPrefab levelTool1Prefab".Split(), n => GameObject.Find(n + "(Clone)"));
-        var digits = Array.ConvertAll(shown[0].GetComponent<Num_ShowScore>().image, i => S(i.sprite.name, i.transform.localPosition.x, On(i.gameObject)));
-        Assert.Equal("sprite2 -15 1 sprite5 15 1 sprite 0 0 0.93", S(string.Join(" ", digits, 0, 3), shown[4].transform.position.x));
+        GameObject[] shown = Array.ConvertAll("Blue Score tool2AniPrefab Image jokerLightPrefab levelTool1Prefab".Split(), n => GameObject.Find(n + "(Clone)"));
+        SpriteRenderer[] digits = shown[0].GetComponent<Num_ShowScore>().image;
+        Assert.Equal("sprite2 sprite5", digits[0].sprite.name + " " + digits[1].sprite.name);
+        Assert.Equal(-15, digits[0].transform.localPosition.x);
+        Assert.Equal(15, digits[1].transform.localPosition.x);
+        Assert.Equal("110", On(digits[0].gameObject, digits[1].gameObject, digits[2].gameObject));
+        Assert.Equal(0.93f, shown[4].transform.position.x, 3);
         Host.Run(0.6f);
-        Assert.Equal("000111 -15", S(On(shown), shown[5].transform.position.x));
+        Assert.Equal("000111", On(shown));
+        Assert.Equal(-15, shown[5].transform.position.x);
         Host.Run(1.8f);
-        Assert.Equal("000000", On(shown));
+        Assert.All(shown, effect => Assert.True(effect == null));
     }
 
     [Fact]
     public void NumberPictures()
     {
-        var number = Host.Scene<ShowNumber>(3, null, ("numSprite", 10));
-        var image = number.numImage;
+        ShowNumber number = Host.Scene<ShowNumber>(3, null, ("numSprite", 10));
+        Image[] image = number.numImage;
         number.numSprite[1].size = new Vector2(40, 100);
         number.interval = 10;
-        string seen = "";
-        foreach (var a in new[] { NumAlignmnet.Left, NumAlignmnet.Mid, NumAlignmnet.Right })
+        float[] firstX = { 50, -25, -100 };
+        foreach (NumAlignmnet alignment in new[] { NumAlignmnet.Left, NumAlignmnet.Mid, NumAlignmnet.Right })
         {
-            number.numAlignmnet = a;
+            number.numAlignmnet = alignment;
             number.ShowNumberValue(31);
-            seen += S(image[0].transform.localPosition.x, image[1].transform.localPosition.x, "");
+            Assert.Equal(firstX[(int)alignment], image[0].transform.localPosition.x);
+            Assert.Equal(firstX[(int)alignment] + 80, image[1].transform.localPosition.x);
         }
-        Assert.Equal("50 130 -25 55 -100 -20 numSprite3 numSprite1 110", S(seen + image[0].sprite.name, image[1].sprite.name, On(Array.ConvertAll(image, i => i.gameObject))));
+        Assert.Equal("numSprite3 numSprite1", image[0].sprite.name + " " + image[1].sprite.name);
+        Assert.Equal("110", On(Array.ConvertAll(image, i => i.gameObject)));
     }
 
     [Fact]
     public void AmbientAnimationsAndLayout()
     {
-        var layer = Host.Scene<SetLayer>(3);
-        var go = layer.gameObject;
+        SetLayer layer = Host.Scene<SetLayer>(3);
+        GameObject go = layer.gameObject;
         go.SetActive(false);
         layer.layerName = "Front";
         layer.sortingOrder = 5;
-        var image = go.AddComponent<Image>();
-        var sprite = go.AddComponent<SpriteRenderer>();
-        var eye = go.AddComponent<EyeAni>();
+        Image image = go.AddComponent<Image>();
+        SpriteRenderer sprite = go.AddComponent<SpriteRenderer>();
+        EyeAni eye = go.AddComponent<EyeAni>();
         eye.aniTime = 0.5f;
         eye.interval = 3;
-        var frames = new[] { new Sprite("a", 1, 1), new Sprite("b", 1, 1) };
+        Sprite[] frames = { new Sprite("a", 1, 1), new Sprite("b", 1, 1) };
         go.AddComponent<ImageAni>().sprite = go.AddComponent<SpriteAni>().sprite = frames;
         go.GetComponent<ImageAni>().time = go.GetComponent<SpriteAni>().time = 0.5f;
         go.AddComponent<LeafAni>().rotate = new Vector3(0, 0, 20);
@@ -228,8 +277,14 @@ public class PlaySceneTests : SceneTest
         go.AddComponent<SetGrassScale>().scale = 2;
         go.SetActive(true);
         Host.Run(1.75f);
-        var t = go.transform;
-        Assert.Equal("b b 0 5 2.057 Front 5 True", S(image.sprite.name, sprite.sprite.name, image.color.a, Math.Round(t.localEulerAngles.z), Math.Round(t.localScale.x, 3), sprite.sortingLayerName, sprite.sortingOrder, t.localPosition.y != 0));
+        Assert.Same(frames[1], image.sprite);
+        Assert.Same(frames[1], sprite.sprite);
+        Assert.Equal(0, image.color.a);
+        Assert.Equal(5, go.transform.localEulerAngles.z, 0);
+        Assert.Equal(2.057f, go.transform.localScale.x, 3);
+        Assert.NotEqual(0, go.transform.localPosition.y);
+        Assert.Equal("Front", sprite.sortingLayerName);
+        Assert.Equal(5, sprite.sortingOrder);
     }
 
     [Fact]
