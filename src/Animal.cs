@@ -8,6 +8,11 @@ public class Animal : MonoBehaviour
     private int animalType;
     private int animalIndex;
 
+    void Start()
+    {
+        StartCoroutine(MoveAni());
+    }
+
     public void SetAnimal(int type, int index)
     {
         animalType = type;

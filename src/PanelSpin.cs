@@ -260,7 +260,7 @@ public class PanelSpin : PanelBase
                 break;
             case 6:
                 PanelContinue.spinBonus[2]++;
-                GameManager.instance.UseTool(3);
+                GameManager.instance.UseTool(2);
                 break;
             case 7:
                 PanelContinue.spinBonus[0] += 1;

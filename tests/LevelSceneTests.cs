@@ -130,7 +130,7 @@ public class LevelSceneTests : SceneTest
     }
 
     [Fact]
-    public void AnimalPanelBuysAndSellsAnimalsForGold()
+    public void AnimalPanelBuysAndSellsAnimalsForGoldAndABoughtAnimalWanders()
     {
         PanelAnimal panel = Panel<PanelAnimal>("Animal", 7);
         DataManager.ChangeGoldCount(20);
@@ -141,6 +141,9 @@ public class LevelSceneTests : SceneTest
         Assert.Equal(8, DataManager.GetGoldCount());
         Assert.Equal("x1", panel.animalCountText.text);
         Assert.Single(Animals(farm));
+        Vector3 bought = Animals(farm)[0].transform.localPosition;
+        Host.Run(1f);
+        Assert.NotEqual(bought, Animals(farm)[0].transform.localPosition);
         panel.Buy();
         Assert.Equal("GoldShop", Top());
         Assert.Equal(8, DataManager.GetGoldCount());

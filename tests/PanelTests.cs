@@ -222,21 +222,22 @@ public class PanelTests : SceneTest
     }
 
     [Fact]
-    public void PaidSpinsCostSpinPriceGiveSlot2OnceAndShortGoldOpensGoldShop()
+    public void PaidSpinsCostSpinPriceGiveSlot2OnceSlot6UsesTool2AndShortGoldOpensGoldShop()
     {
         UnityEngine.Random.InitState(28); // rolls 2, 0, 2, 4, 6
-        DataManager.ChangeGoldCount(2 * DataManager.spinPrice);
+        DataManager.ChangeGoldCount(3 * DataManager.spinPrice);
         PanelSpin spin = Panel<PanelSpin>("Spin", 8);
         panels.EnterPanel(PanelType.Spin);
         Host.Run(0.02f);
         Assert.True(spin.textStopGold.activeSelf);
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < 3; i++)
         {
             spin.Spin();
             Host.Run(6.1f);
             spin.Spin();
         }
-        Assert.Equal(new[] { 1, 1, 0 }, PanelContinue.spinBonus);
+        Assert.Equal(new[] { 1, 1, 1 }, PanelContinue.spinBonus);
+        Assert.NotNull(GameObject.Find("tool2AniPrefab(Clone)"));
         Assert.Equal(0, DataManager.GetGoldCount());
         spin.Spin();
         Assert.Equal("GoldShop", Top());
