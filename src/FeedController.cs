@@ -26,6 +26,7 @@ public class FeedController : MonoBehaviour {
 	public GameObject[] animalPrefab;
 	private List<GameObject>[] animalList = new List<GameObject>[7];
 	public GameObject collectButton;
+	private bool started;
 	void Awake() {
 		instance = this;
 		if (DataManager.isTest) {
@@ -50,6 +51,7 @@ public class FeedController : MonoBehaviour {
 			}
 		}
 		InvokeRepeating("SetCollet", 0, 1);
+		started = true;
 	}
 	void OnEnable() {
 		for (int i = 0; i < animalList.Length; i++) {
@@ -66,6 +68,9 @@ public class FeedController : MonoBehaviour {
 		if (DataManager.GetAnimalAllCount() + bonus.Count <= DataManager.GetFarmCapacity()) {
 			for (int i = 0; i < bonus.Count; i++) {
 				DataManager.ChangeAniCount(bonus[i] - 1, 1);
+				if (started) {
+					AddAnimal(bonus[i] - 1, DataManager.GetAniCount(bonus[i] - 1));
+				}
 			}
 			bonus.Clear();
 		} else {

@@ -8,6 +8,9 @@ public class Gold : MonoBehaviour {
 	void Awake() {
 		DataManager.OnGoldChange += ShowGold;
 	}
+	void OnDestroy() {
+		DataManager.OnGoldChange -= ShowGold;
+	}
 	// Use this for initialization
 	void Start() {
 		ShowGold();

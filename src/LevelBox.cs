@@ -24,6 +24,9 @@ public class LevelBox : MonoBehaviour {
 		image.SetNativeSize();
 		return showShop;
 	}
+	void OnDestroy() {
+		PanelBoxBonus.Exit -= OpenBox;
+	}
 	void OpenBox() {
 		image.sprite = sprite[1];
 		PlayerPrefs.SetInt("Box" + index, 1);

@@ -86,7 +86,7 @@ public class PanelToolShop2 : PanelBase
     private void Buy(int index)
     {
         AudioManager.instance.PlaySound(SoundName.ButtonClick);
-        if (DataManager.GetToolCount(toolIndex) == DataManager.toolMax)
+        if (DataManager.GetToolCount(toolIndex) + toolCount[index] > DataManager.toolMax)
         {
             return;
         }

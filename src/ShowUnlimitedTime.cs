@@ -11,7 +11,11 @@ public class ShowUnlimitedTime : MonoBehaviour {
     }
 
     void ShowTimer() {
-        int seconds = (DateTime.Now.DayOfYear - PlayerPrefs.GetInt("UnLimitLife_Day")) * 24 * 60 * 60 + (DateTime.Now.Hour - PlayerPrefs.GetInt("UnLimitLife_Hour")) * 60 * 60 + (DateTime.Now.Minute - PlayerPrefs.GetInt("UnLimitLife_Minute")) * 60 + (DateTime.Now.Second - PlayerPrefs.GetInt("UnLimitLife_Second"));
+        int days = DateTime.Now.DayOfYear - PlayerPrefs.GetInt("UnLimitLife_Day");
+        if (days < 0) {
+            days += new DateTime(DateTime.Now.Year - 1, 12, 31).DayOfYear;
+        }
+        int seconds = days * 24 * 60 * 60 + (DateTime.Now.Hour - PlayerPrefs.GetInt("UnLimitLife_Hour")) * 60 * 60 + (DateTime.Now.Minute - PlayerPrefs.GetInt("UnLimitLife_Minute")) * 60 + (DateTime.Now.Second - PlayerPrefs.GetInt("UnLimitLife_Second"));
         if (seconds > 86400) {
             CancelInvoke("ShowTimer");
             gameObject.SetActive(false);

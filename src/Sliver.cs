@@ -11,6 +11,10 @@ public class Sliver : MonoBehaviour {
         DataManager.OnSliverChange += ShowSliver;
     }
 
+    void OnDestroy() {
+        DataManager.OnSliverChange -= ShowSliver;
+    }
+
     void Start() {
         ShowSliver();
     }

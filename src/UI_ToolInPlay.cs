@@ -19,6 +19,11 @@ public class UI_ToolInPlay: MonoBehaviour
         ShowTool();
     }
 
+    void OnDestroy()
+    {
+        DataManager.OnToolChange -= ShowTool;
+    }
+
     private void ShowTool()
     {
         for (int i = 0; i < 3; i++)

@@ -121,6 +121,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in objects.ToArray()) go.destroyed = true;
+            foreach (MonoBehaviour m in behaviours.ToArray()) if (m.awoken) m.Call("OnDestroy");
             objects.Clear();
             behaviours.Clear();
             coroutines.Clear();
@@ -199,6 +200,7 @@ namespace UnityEngine
 
         static void Forget(MonoBehaviour m)
         {
+            if (m.awoken) m.Call("OnDestroy");
             behaviours.Remove(m);
             StopCoroutines(m);
             CancelInvoke(m, null);

@@ -37,6 +37,9 @@ public class LevelSceneTests : SceneTest
         Assert.Equal("12", gold.goldText.text);
         gold.ButtonAdd();
         Assert.Equal("GoldShop", Top());
+        GameObject.Destroy(gold.gameObject);
+        DataManager.ChangeGoldCount(1);
+        Assert.Equal("12", gold.goldText.text);
     }
 
     [Fact]
@@ -50,6 +53,9 @@ public class LevelSceneTests : SceneTest
         Assert.Equal("25", sliver.sliverText.text);
         sliver.ButtonAdd();
         Assert.Equal("GoldShop", Top());
+        GameObject.Destroy(sliver.gameObject);
+        DataManager.ChangeSliverCount(1);
+        Assert.Equal("25", sliver.sliverText.text);
     }
 
     [Fact]
@@ -102,6 +108,14 @@ public class LevelSceneTests : SceneTest
         Assert.Same(box.sprite[1], box.image.sprite);
         Assert.False(box.ShowBox());
         Assert.Same(box.sprite[1], box.image.sprite);
+        // a box whose scene is gone is left as it was
+        Unlock(7);
+        box.index = 6;
+        box.ShowBox();
+        GameObject.Destroy(box.gameObject);
+        panels.EnterPanel(PanelType.BoxBonus);
+        boxPanel.Open();
+        Assert.Same(box.sprite[0], box.image.sprite);
     }
 
     [Fact]
@@ -211,6 +225,10 @@ public class LevelSceneTests : SceneTest
         Assert.Equal(1, DataManager.GetAniCount(0));
         Assert.Equal(3, Animals(farm).Length);
         Assert.Empty(FeedController.bonus);
+        FeedController.bonus.Add(3);
+        farm.gameObject.SetActive(false);
+        farm.gameObject.SetActive(true);
+        Assert.Equal(4, Animals(farm).Length);
     }
 
     [Fact]

@@ -54,6 +54,11 @@ public class PanelTests : SceneTest
         PlayerPrefs.SetInt("UnLimitLife_Day", now.DayOfYear - 2);
         Host.Run(1);
         Assert.False(show.gameObject.activeSelf);
+        // bought on a later day of the year: last year
+        PlayerPrefs.SetInt("UnLimitLife_Day", now.DayOfYear + 1);
+        show.gameObject.SetActive(true);
+        Host.Run(0.02f);
+        Assert.False(show.gameObject.activeSelf);
     }
 
     [Fact]
@@ -122,6 +127,12 @@ public class PanelTests : SceneTest
         Assert.Same(effects.toolSprite[2], Fly().sprite);
         Host.Run(1.6f);
         Assert.Null(Fly());
+        // a pack that would pass the maximum is not sold
+        DataManager.ChangeToolCount(2, DataManager.toolMax - 4);
+        DataManager.ChangeGoldCount(16);
+        panels.EnterPanel(PanelType.ToolShop2);
+        shop.buyButton[1].onClick.Invoke();
+        Assert.Equal(18, DataManager.GetGoldCount());
     }
 
     [Fact]

@@ -49,6 +49,9 @@ public class PlaySceneTests : SceneTest
         DataManager.stage = 12;
         tools.UnLockTool();
         Assert.Equal("010", On(unLock.textGo));
+        GameObject.Destroy(tools.gameObject);
+        DataManager.ChangeToolCount(0, 1);
+        Assert.Equal("3", tools.toolCount[0].text);
     }
 
     [Fact]
