@@ -96,33 +96,33 @@ public class FeedController : MonoBehaviour {
 	public void ShowAnimalMenu() {
 		menuSlot[0].SetActive(true);
 		menuSlot[1].SetActive(false);
-		int lve = 0;
+		int openLevels = 0;
 		for (int i = 1; i < LevelButtonManager.levelCount; i++) {
 			if (!DataManager.GetStageStatus(i)) {
-				lve++;
+				openLevels++;
 			}
 		}
 		for (int i = 0; i < animalImage.Length; i++) {
 			animalPrice[i].text = animalPriceValue[i].ToString();
-			animalImage[i].sprite = animalSprite[i * 2 + (lve >= unlockAnimalLevelValue[i] ? 0 : 1)];
-			animalLock[i].SetActive(lve < unlockAnimalLevelValue[i]);
-			animalPriceGo[i].SetActive(lve >= unlockAnimalLevelValue[i]);
+			animalImage[i].sprite = animalSprite[i * 2 + (openLevels >= unlockAnimalLevelValue[i] ? 0 : 1)];
+			animalLock[i].SetActive(openLevels < unlockAnimalLevelValue[i]);
+			animalPriceGo[i].SetActive(openLevels >= unlockAnimalLevelValue[i]);
 		}
 	}
 	public void ShowFoodMenu() {
 		menuSlot[0].SetActive(false);
 		menuSlot[1].SetActive(true);
-		int lve = 0;
+		int openLevels = 0;
 		for (int i = 1; i < LevelButtonManager.levelCount; i++) {
 			if (!DataManager.GetStageStatus(i)) {
-				lve++;
+				openLevels++;
 			}
 		}
 		for (int i = 0; i < foodImage.Length; i++) {
 			foodPrice[i].text = foodPriceValue[i].ToString();
-			foodImage[i].sprite = foodSprite[i * 2 + (lve >= unlockFoodLevelValue[i] ? 0 : 1)];
-			foodLock[i].SetActive(lve < unlockFoodLevelValue[i]);
-			foodPriceGo[i].SetActive(lve >= unlockFoodLevelValue[i]);
+			foodImage[i].sprite = foodSprite[i * 2 + (openLevels >= unlockFoodLevelValue[i] ? 0 : 1)];
+			foodLock[i].SetActive(openLevels < unlockFoodLevelValue[i]);
+			foodPriceGo[i].SetActive(openLevels >= unlockFoodLevelValue[i]);
 		}
 	}
 	public void BuyAnimal(int animalType) {
@@ -163,23 +163,23 @@ public class FeedController : MonoBehaviour {
 		Destroy(go);
 	}
 	public void BuyFood(int foodType) {
-		int lve = 0;
+		int openLevels = 0;
 		for (int i = 1; i < LevelButtonManager.levelCount; i++) {
 			if (!DataManager.GetStageStatus(i)) {
-				lve++;
+				openLevels++;
 			}
 		}
-		bool b = false;
+		bool hasHungry = false;
 		Animal animalScript = null;
 		if (animalList[foodType] != null) {
 			for (int i = 0; i < animalList[foodType].Count; i++) {
 				if (animalList[foodType][i].GetComponent<Animal>().GetAnimalStatus() == AnimalStatus.Hungry) {
-					b = true;
+					hasHungry = true;
 					animalScript = animalList[foodType][i].GetComponent<Animal>();
 				}
 			}
 		}
-		if (lve >= unlockFoodLevelValue[foodType] && b) {
+		if (openLevels >= unlockFoodLevelValue[foodType] && hasHungry) {
 			AudioManager.instance.PlaySound(SoundName.ButtonClick);
 			if ((DataManager.GetGoldCount() * 1000 + DataManager.GetSliverCount()) >= foodPriceValue[foodType]) {
 				DataManager.ChangeSliverCount(-foodPriceValue[foodType]);
@@ -190,18 +190,18 @@ public class FeedController : MonoBehaviour {
 		}
 	}
 	public void SetCollet() {
-		bool b = false;
+		bool canCollect = false;
 		for (int i = 0; i < animalList.Length; i++) {
 			if (animalList[i] != null) {
 				for (int j = 0; j < animalList[i].Count; j++) {
 					if (animalList[i][j].GetComponent<Animal>().GetAnimalStatus() == AnimalStatus.Collect) {
-						b = true;
+						canCollect = true;
 						break;
 					}
 				}
 			}
 		}
-		collectButton.SetActive(b);
+		collectButton.SetActive(canCollect);
 	}
 	public void Collect() {
 		AudioManager.instance.PlaySound(SoundName.ButtonClick);
@@ -216,13 +216,13 @@ public class FeedController : MonoBehaviour {
 		}
 	}
 	public void ShowAnimalPanel(int type) {
-		int lve = 0;
+		int openLevels = 0;
 		for (int i = 1; i < LevelButtonManager.levelCount; i++) {
 			if (!DataManager.GetStageStatus(i)) {
-				lve++;
+				openLevels++;
 			}
 		}
-		if (lve >= unlockAnimalLevelValue[type]) {
+		if (openLevels >= unlockAnimalLevelValue[type]) {
 			AudioManager.instance.PlaySound(SoundName.ButtonClick);
 			PanelAnimal.animalType = type;
 			PanelManager.instance.EnterPanel(PanelType.Animal);

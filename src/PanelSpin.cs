@@ -95,7 +95,7 @@ public class PanelSpin : PanelBase
                     text[i].color = new Color(0.5f, 0.5f, 0.5f, 1);
                 }
 
-                StartCoroutine(SotpPointer());
+                StartCoroutine(StopPointer());
 
                 spinBg.transform.DOLocalRotate(new Vector3(0, 0, -360 * 3 - spinBg.transform.localEulerAngles.z - index * 45), 6, RotateMode.LocalAxisAdd)
                 .Play()
@@ -159,7 +159,7 @@ public class PanelSpin : PanelBase
                     }
                     //暂停旋转动画
                     spinBg.transform.DOKill();
-                    StartCoroutine(SotpPointer());
+                    StartCoroutine(StopPointer());
                     spinBg.transform.DOLocalRotate(new Vector3(0, 0, -360 * 3 - spinBg.transform.localEulerAngles.z - index * 45), 6, RotateMode.LocalAxisAdd)
                         .Play()
                         .SetEase(Ease.OutQuad)
@@ -269,7 +269,7 @@ public class PanelSpin : PanelBase
         }
     }
 
-    IEnumerator SotpPointer()
+    IEnumerator StopPointer()
     {
         yield return new WaitForSeconds(5);
         pointer.transform.DOKill();

@@ -22,33 +22,33 @@ public class UI_StarSlider : MonoBehaviour
         sliderLight.SetActive(false);
     }
 
-    public void ShowSlider(float currentSocre)
+    public void ShowSlider(float currentScore)
     {
-        float targetSocre = 0;
-        targetSocre = currentSocre / (GameManager.instance.targetScore * 10f /3);
+        float targetFill = 0;
+        targetFill = currentScore / (GameManager.instance.targetScore * 10f /3);
 
-        if(targetSocre < 0.3f)
+        if(targetFill < 0.3f)
         {
             GameManager.instance.currentStarCount = 0;
         }
-        else if(targetSocre >= 0.3f && targetSocre < 0.54f)
+        else if(targetFill >= 0.3f && targetFill < 0.54f)
         {
             GameManager.instance.currentStarCount = 1;
         }
-        else if(targetSocre >= 0.54f && targetSocre < 0.78f)
+        else if(targetFill >= 0.54f && targetFill < 0.78f)
         {
             GameManager.instance.currentStarCount = 2;
         }
-        else if(targetSocre >= 0.78f)
+        else if(targetFill >= 0.78f)
         {
             GameManager.instance.currentStarCount = 3;
         }
 
-        float speedTime = Mathf.Abs(slider.fillAmount - targetSocre) * 10f;
+        float speedTime = Mathf.Abs(slider.fillAmount - targetFill) * 10f;
         speedTime = speedTime > 0.6f ? 0.6f : speedTime;
         slider.DOKill(false);
         slider
-            .DOFillAmount(targetSocre, speedTime)
+            .DOFillAmount(targetFill, speedTime)
             .SetEase(Ease.Linear)
             .Play()
             .OnUpdate(() =>
