@@ -5,6 +5,6 @@ public class CloudAni : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	    transform.DOLocalMove(transform.localPosition + new Vector3(0, (float)Random.Range(-10, 10)), Random.Range(1f, 2f)).Play().SetLoops(-1, LoopType.Yoyo);
+	    transform.DOLocalMove(transform.localPosition + new Vector3(0, Random.Range(-10, 10)), Random.Range(1f, 2f)).Play().SetLoops(-1, LoopType.Yoyo);
 	}
 }

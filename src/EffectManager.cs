@@ -75,7 +75,7 @@ public class EffectManager : MonoBehaviour {
 
     public void ShowTool2AniEffect(Vector3 pos, float time) {
         pos += new Vector3(3f, -2.5f, 0);
-        GameObject temp = Instantiate(tool2AniPrefab, pos + new Vector3(2f, 0f, 0f), Quaternion.identity) as GameObject;
+        GameObject temp = Instantiate(tool2AniPrefab, pos + new Vector3(2f, 0f, 0f), Quaternion.identity);
         temp.transform.DOJump(pos, pos.y + 2f, 1, time).Play();
         temp.transform.DORotate(new Vector3(0f, 0f, 60f), time, RotateMode.LocalAxisAdd).SetEase(Ease.InBack).Play();
         Destroy(temp, time + 0.3f);

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
-using System.Xml;
 using UnityEngine;
 
 public class EncryptData : MonoBehaviour {
@@ -20,11 +19,9 @@ public class EncryptData : MonoBehaviour {
 			StreamReader sr = new StreamReader(fs);
 			string str = sr.ReadToEnd();
 
-			XmlDocument doc = new XmlDocument();
 			FileStream fs1 = new FileStream("E:/android/work20150526/108StoneAgeSolitaire/Assets/Resources/Map/" + name + ".txt", FileMode.Create, FileAccess.Write);
 			StreamWriter sw = new StreamWriter(fs1);
-			string str3 = EncryptString(str, "YOUR_KEY");
-			sw.Write(str3);
+			sw.Write(EncryptString(str, "YOUR_KEY"));
 			sw.Close();
 			fs1.Close();
 		}

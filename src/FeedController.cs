@@ -142,7 +142,7 @@ public class FeedController : MonoBehaviour {
 		}
 	}
 	public void AddAnimal(int animalType, int animalIndex) {
-		GameObject animal = Instantiate(animalPrefab[animalType]) as GameObject;
+		GameObject animal = Instantiate(animalPrefab[animalType]);
 		animal.transform.SetParent(transform.FindChild("Farm"));
 		animal.transform.localScale = Vector3.one;
 		animal.transform.localPosition = new Vector3(Random.Range(-150, 150), Random.Range(-150, 150));

@@ -32,7 +32,7 @@ public class PanelLivesShop : PanelBase
     {
         timerText.text = text;
         timerText.gameObject.SetActive(text != "Full");
-        full.gameObject.SetActive(text == "Full");
+        full.SetActive(text == "Full");
     }
     public void Share()
     {

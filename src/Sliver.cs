@@ -20,8 +20,7 @@ public class Sliver : MonoBehaviour {
     }
 
     void ShowSliver() {
-        int value = DataManager.GetSliverCount();
-        sliverText.text = value.ToString();
+        sliverText.text = DataManager.GetSliverCount().ToString();
     }
 
     public void ButtonAdd() {

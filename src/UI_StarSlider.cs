@@ -24,8 +24,7 @@ public class UI_StarSlider : MonoBehaviour
 
     public void ShowSlider(float currentScore)
     {
-        float targetFill = 0;
-        targetFill = currentScore / (GameManager.instance.targetScore * 10f /3);
+        float targetFill = currentScore / (GameManager.instance.targetScore * 10f /3);
 
         if(targetFill < 0.3f)
         {

@@ -48,7 +48,7 @@ public class UI_ToolInPlay: MonoBehaviour
         toolCount[index].gameObject.SetActive(DataManager.GetToolCount(index) != 0);
 
         toolCount[index].text = DataManager.GetToolCount(index).ToString();
-        toolCountSlot[index].gameObject.SetActive(
+        toolCountSlot[index].SetActive(
             (DataManager.GetToolStatus(index) && DataManager.GetToolCount(index) > 0) || !DataManager.GetToolStatus(index));
     }
 
