@@ -45,7 +45,7 @@ public class FeedController : MonoBehaviour {
 		buttonImage[0].color = new Color(0.7f, 0.7f, 0.7f, 1);
 		ShowFoodMenu();
 
-		for (int i = 0; i < 7; i++) {
+		for (int i = 0; i < animalList.Length; i++) {
 			for (int j = 0; j < DataManager.GetAniCount(i); j++) {
 				AddAnimal(i, j + 1);
 			}
